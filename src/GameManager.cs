@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
             // built from the penalty spot and the midpoint of the two feet.
             if (!m_wasVrReady && m_playerController.IsVrReady)
             {
-                m_playerController.transform.position -= PenaltiesBallGenerator.PenaltyPosition -
+                m_playerController.transform.position += PenaltiesBallGenerator.PenaltyPosition -
                     (m_playerController.MainAvatar.GetJointTransform(ValriTo.BeldaRix.TrackingService.DataClient.Model.TrackingServiceBodyJointTypes.LeftFoot).position +
                     m_playerController.MainAvatar.GetJointTransform(ValriTo.BeldaRix.TrackingService.DataClient.Model.TrackingServiceBodyJointTypes.RightFoot).position) / 2 -
                         0.422f * Vector3.forward + 0.205f * Vector3.up;

@@ -1,0 +1,48 @@
+// Stand-in for Unity's engine (not rebuilt here): the base of every engine object. A destroyed
+// object equals null, as Unity's do; Destroy takes effect at the end of the frame.
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int s_nextInstanceId = 1;
+        internal int m_instanceId = NewInstanceId();
+        internal bool m_destroyed;
+
+        internal static int NewInstanceId() => s_nextInstanceId++;
+
+        public int GetInstanceID() => m_instanceId;
+
+        public static void Destroy(Object obj)
+        {
+            if (obj is not null)
+                Engine.s_toDestroy.Add(obj);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            GameObject clone = (original as GameObject).CloneTree(null);
+            clone.name = original is GameObject go ? go.name + "(Clone)" : clone.name;
+            Engine.AwakeTree(clone);
+            return clone as T;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object =>
+            Engine.LiveComponents().OfType<T>().FirstOrDefault();
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = a is null || a.m_destroyed, bNull = b is null || b.m_destroyed;
+            return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static implicit operator bool(Object obj) => obj != null;
+
+        public override bool Equals(object other) => ReferenceEquals(this, other);
+
+        public override int GetHashCode() => m_instanceId;
+    }
+}
