@@ -68,10 +68,14 @@ public static class Person
         }, timeout);
     }
 
-    /// <summary>Swings the right foot through the ball's centre at that velocity, then stands again.</summary>
+    /// <summary>Waits for the ball on the spot, swings the right foot through its centre at that velocity, then stands again.</summary>
     public static void Kick(Vector3 footVelocity)
     {
-        Vector3 ball = Object.FindObjectOfType<BallGenerator>().transform.GetChild(0).position;
+        Transform generator = Object.FindObjectOfType<BallGenerator>().transform;
+        if (!WaitUntil(() => generator.childCount > 0, 10))
+            throw new InvalidOperationException("No ball on the spot: " + Board("Title"));
+        Wait(0.5f);
+        Vector3 ball = generator.GetChild(0).position;
         for (float t = -0.4f; t < 0.2f; t += FrameTime)
         {
             Reach(TrackingServiceBodyJointTypes.RightFoot, ball + footVelocity * t);

@@ -30,9 +30,6 @@ public static class Program
         Transform generator = Object.FindObjectOfType<BallGenerator>().transform;
         for (int kick = 0; Person.Board("Title") != "GAME OVER"; kick++)
         {
-            if (!Person.WaitUntil(() => generator.childCount > 0, 10))
-                throw new InvalidOperationException("No ball: " + Person.Board("KickNum"));
-            Person.Wait(0.5f);
             Person.Kick(swings[Math.Min(kick, swings.Length - 1)]);
             Person.WaitUntil(() => generator.childCount == 0, 10);
             Console.WriteLine("{0} | {1} | {2}", Person.Board("Title"), Person.Board("KickNum"), Person.Board("Score"));

@@ -22,7 +22,7 @@ public static class Scenes
         SceneManager.RegisterScene(Stadium, BuildStadium);
     }
 
-    private static void BuildStadium()
+    public static void BuildStadium()
     {
         GameObject player = Make("Player", null, Vector3.zero);
         IroomPlayerController controller = player.AddComponent<IroomPlayerController>();

@@ -61,7 +61,7 @@ namespace UnityEngine
                     field.SetValue(component, "");
                 else if (fieldType.IsArray)
                     field.SetValue(component, Array.CreateInstance(fieldType.GetElementType(), 0));
-                else if (fieldType.IsSerializable && fieldType.GetConstructor(Type.EmptyTypes) != null)
+                else if (fieldType.IsDefined(typeof(SerializableAttribute), false) && fieldType.GetConstructor(Type.EmptyTypes) != null)
                     field.SetValue(component, Activator.CreateInstance(fieldType));
             }
             component.m_gameObject = this;

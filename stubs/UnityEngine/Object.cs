@@ -31,6 +31,9 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object =>
             Engine.LiveComponents().OfType<T>().FirstOrDefault();
 
+        public static T[] FindObjectsOfType<T>() where T : Object =>
+            Engine.LiveComponents().OfType<T>().ToArray();
+
         public static bool operator ==(Object a, Object b)
         {
             bool aNull = a is null || a.m_destroyed, bNull = b is null || b.m_destroyed;

@@ -20,6 +20,15 @@ namespace Valrito.ToachMove
 		}
 
 		/// <summary>
+		/// A box of an unloaded scene no longer receives the keys.
+		/// </summary>
+		void OnDestroy()
+		{
+			if (GazeKeyboardKey.Receiver == (IGazeInputKeyboardGetter)this)
+				GazeKeyboardKey.Receiver = null;
+		}
+
+		/// <summary>
 		/// Activating the box makes it the one that the gaze keyboard writes in.
 		/// </summary>
 		protected override void Activate(bool fromOutside = false)
