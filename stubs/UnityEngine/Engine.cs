@@ -58,7 +58,6 @@ namespace UnityEngine
         {
             foreach (GameObject obj in s_objects.Where(o => o.transform.parent == null).ToArray())
                 DestroyNow(obj);
-            s_objects.Clear();
             s_toDestroy.Clear();
             s_coroutines.Clear();
             Time.s_levelLoadTime = Time.s_time;

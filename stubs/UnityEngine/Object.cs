@@ -20,10 +20,11 @@ namespace UnityEngine
                 Engine.s_toDestroy.Add(obj);
         }
 
+        /// <summary>Clones a GameObject (here always a prefab) with its children and their components.</summary>
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject clone = (original as GameObject).CloneTree(null);
-            clone.name = original is GameObject go ? go.name + "(Clone)" : clone.name;
+            clone.name += "(Clone)";
             Engine.AwakeTree(clone);
             return clone as T;
         }
@@ -41,8 +42,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-
-        public static implicit operator bool(Object obj) => obj != null;
 
         public override bool Equals(object other) => ReferenceEquals(this, other);
 
