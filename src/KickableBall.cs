@@ -186,7 +186,7 @@ public class KickableBall : MonoBehaviour
 
             // Displacement divided by the elapsed time taken from w.
             Vector3 footSpeed = new Vector3(footSpeedCond.x, footSpeedCond.y, footSpeedCond.z) / footSpeedCond.w;
-            Vector3 finalForce = footSpeed.magnitude * KickStrengthDeterminationConstant * Vector3.Dot(footSpeed.normalized, (transform.position - ballLocalImpactPoint).normalized) * footSpeed.normalized;
+            Vector3 finalForce = footSpeed.magnitude * KickStrengthDeterminationConstant * Vector3.Dot(footSpeed.normalized, (transform.position - impactPoint).normalized) * footSpeed.normalized;
 
             if (finalForce.z < MinZforce)
                 finalForce.z = MinZforce;

@@ -105,6 +105,11 @@ public class JobTests
         Assert.False(ball.GetComponent<AudioSource>().isPlaying);
         Assert.True(Person.WaitUntil(() => ball.position.z > 24, 3));
         Assert.True(ball.GetComponent<AudioSource>().isPlaying);
+
+        // A swing across the ball's centre kicks as hard as a straight one of the same speed.
+        Assert.True(Person.WaitUntil(() => Game.Ball == null, 5));
+        Person.Kick(new Vector3(5.4f, 0.1f, 2.7f));
+        Assert.True(Game.Ball.GetComponent<Rigidbody>().velocity.magnitude > 12);
     }
 
     [Fact]
