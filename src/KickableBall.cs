@@ -162,7 +162,6 @@ public class KickableBall : MonoBehaviour
         }
 
         //Traduzione nello spazio logico della palla per poter "ragionare" senza considerare mondo esterno e dimensioni della palla
-        Vector3 ballLocalImpactPoint = transform.InverseTransformPoint(impactPoint);
         Vector3 lowestBallLocalImpactPoint = transform.InverseTransformPoint(lowestimpactPoint);
 
         Vector3 footLocalImpactPoint = footGameObject.transform.InverseTransformPoint(impactPoint);
