@@ -154,15 +154,15 @@ public class KickableBall : MonoBehaviour
         impactPoint /= collision.contacts.Length;
 
         // The y starts at 100000 so that any real contact point is lower.
-        Vector3 lowestimpactPoint = new Vector3(0, 100000, 0);
+        Vector3 lowestImpactPoint = new Vector3(0, 100000, 0);
         foreach (ContactPoint contactPoint in collision.contacts)
         {
-            if (contactPoint.point.y < lowestimpactPoint.y)
-                lowestimpactPoint = contactPoint.point;
+            if (contactPoint.point.y < lowestImpactPoint.y)
+                lowestImpactPoint = contactPoint.point;
         }
 
         //Traduzione nello spazio logico della palla per poter "ragionare" senza considerare mondo esterno e dimensioni della palla
-        Vector3 lowestBallLocalImpactPoint = transform.InverseTransformPoint(lowestimpactPoint);
+        Vector3 lowestBallLocalImpactPoint = transform.InverseTransformPoint(lowestImpactPoint);
 
         Vector3 footLocalImpactPoint = footGameObject.transform.InverseTransformPoint(impactPoint);
         BoxCollider footCollider = footGameObject.GetComponent<BoxCollider>();
@@ -212,19 +212,19 @@ public class KickableBall : MonoBehaviour
                 finalForce.y = finalForce.y + (Mathf.Abs(lowestBallLocalImpactPoint.y / (GetComponent<SphereCollider>().radius * transform.localScale.y)) * RaiseBallDeterminationConstant * footSpeed.magnitude);
             }
             // Every kick gets this constant lift.
-            finalForce.y += + RaiseBallAdditionalConstant;
+            finalForce.y += RaiseBallAdditionalConstant;
 
             m_rigidBody.velocity /= 5;
             m_rigidBody.angularVelocity /= 5;
             m_rigidBody.AddForceAtPosition(finalForce, impactPoint, ForceMode.Impulse);
 
             Vector2 footSpeedNormalized = new Vector2(footSpeed.x, footSpeed.z).normalized;
-            Vector2 ballImpactVectorNomalized = new Vector2((transform.position - impactPoint).x, (transform.position - impactPoint).z).normalized;
+            Vector2 ballImpactVectorNormalized = new Vector2((transform.position - impactPoint).x, (transform.position - impactPoint).z).normalized;
             // The side force is set once, on the third pass. It grows with the cross product of
             // the foot direction and the impact direction, so off-centre strikes get more. Its z
             // part is divided by 3.
             if (i == 2)
-                m_actualEffectForce = (footSpeed * KickStrengthDeterminationConstant).magnitude * EffectStrenghtDeterminationConstant * Vector3.Cross(new Vector3(footSpeedNormalized.x, 0, footSpeedNormalized.y), new Vector3(ballImpactVectorNomalized.x, 0, ballImpactVectorNomalized.y)).magnitude * new Vector3(ballImpactVectorNomalized.x, 0, ballImpactVectorNomalized.y / 3f);
+                m_actualEffectForce = (footSpeed * KickStrengthDeterminationConstant).magnitude * EffectStrenghtDeterminationConstant * Vector3.Cross(new Vector3(footSpeedNormalized.x, 0, footSpeedNormalized.y), new Vector3(ballImpactVectorNormalized.x, 0, ballImpactVectorNormalized.y)).magnitude * new Vector3(ballImpactVectorNormalized.x, 0, ballImpactVectorNormalized.y / 3f);
             yield return new WaitForSeconds(0.02f);
         }
         yield break;
