@@ -66,19 +66,19 @@ public class BallGenerator : MonoBehaviour
             }
             else
             {
-                bool retVal = false;
+                bool footOverLine = false;
                 foreach (GameObject foot in m_feetObjects)
                 {
                     // Any foot less than 0.4 m behind the spot in z blocks spawning and shows the
                     // error, so the player has to step back first.
                     if (foot.transform.position.z > PenaltyPosition.z - 0.4f)
-                        retVal = true;
+                        footOverLine = true;
                 }
                 // NumOfPenalties is -1 until GameManager starts a match, so no ball spawns before
                 // then.
-                if (retVal && NumOfPenalties > 0)
+                if (footOverLine && NumOfPenalties > 0)
                     FindObjectOfType<ScoreboardManager>().SetErrorString();
-                if (!retVal && NumOfPenalties > 0)
+                if (!footOverLine && NumOfPenalties > 0)
                 {
                     FindObjectOfType<GameManager>().ClearScoreBoardErrorString();
                     GenerateBall();
